@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Grayscale")]
+public class GrayscaleEffect : ImageEffectBase
+{
+	public Texture textureRamp;
+	public float rampOffset;
+
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination){
+		// Both values are set every frame, so edits apply on the next render.
+		material.SetTexture ("_RampTex", textureRamp);
+		material.SetFloat ("_RampOffset", rampOffset);
+		Graphics.Blit (source, destination, material);
+
+	}
+}
