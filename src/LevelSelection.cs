@@ -48,7 +48,7 @@ public class LevelSelection : MonoBehaviour
 		RewardedVideo.OnVideoNotAvailable += VideoNotAvailable;
 		EventManager.OnUnlockFullGame += SetLevelsLock;
 		EventManager.OnPurchaseMedals += UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(8);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(8);
 	}
 
 	void Awake ()
@@ -62,7 +62,7 @@ public class LevelSelection : MonoBehaviour
 		RewardedVideo.OnVideoNotAvailable -= VideoNotAvailable;
 		EventManager.OnUnlockFullGame -= SetLevelsLock;
 		EventManager.OnPurchaseMedals -= UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(9);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(9);
 	}
 	// Use this for initialization
 	void Start ()

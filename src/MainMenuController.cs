@@ -27,14 +27,14 @@ public class MainMenuController : MonoBehaviour
 	{
 		RewardedVideo.OnVideoNotAvailable += VideoNotAvailable;
 		EventManager.OnEarnMedals += EarnMedals;
-		Analytics_Handler.Instance.m_MyEvents(2);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(2);
 	}
 
 	void OnDisable()
 	{
 		RewardedVideo.OnVideoNotAvailable -= VideoNotAvailable;
 		EventManager.OnEarnMedals -= EarnMedals;
-		Analytics_Handler.Instance.m_MyEvents(3);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(3);
 	}
 
 

@@ -26,14 +26,14 @@ public class MissionSelection : MonoBehaviour
 	{
 		EventManager.OnUnlockFullGame += UnlockAllMissions;
 		EventManager.OnPurchaseMedals += UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(6);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(6);
 	}
 
 	void OnDisable ()
 	{
 		EventManager.OnUnlockFullGame -= UnlockAllMissions;
 		EventManager.OnPurchaseMedals -= UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(7);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(7);
 	}
 
 	// Use this for initialization

@@ -15,13 +15,13 @@ public class ModeSelection : MonoBehaviour
 	void OnEnable ()
 	{
 		EventManager.OnPurchaseMedals += UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(4);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(4);
 	}
 
 	void OnDisable ()
 	{
 		EventManager.OnPurchaseMedals -= UpdateMedals;
-		Analytics_Handler.Instance.m_MyEvents(5);
+		Analytics_Handler.Instance.m_MyEvents.Invoke(5);
 	}
 
 	void Start ()

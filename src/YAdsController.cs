@@ -129,17 +129,18 @@ public class YAdsController : MonoBehaviour
 
 
 
-    public static void ShowVideo(int type, string desc)
+    public static bool ShowVideo(int type, string desc)
     {
         if (!Rate(videoRate))
         {
             Debug.Log("video not show");
-            return;
+            return false;
         }
         Debug.Log("YAdsController ShowVideo" + type);
         AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = player.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("showRewardVideo",type, desc);
+        return true;
     }
 
     static float bannerTime = 0;

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which selection event an AnimationSelection answers: vault, short climb or slide choices.
+/// </summary>
+public enum ObstacleType
+{
+    VAULT,
+    ShortClimb,
+    SLIDE
+}
