@@ -273,7 +273,15 @@ namespace UnityEngine
         }
 
         // ---- messages ----
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
         static MethodInfo Method(Type type, string name, int argc)
+        {
+            if (!methods.TryGetValue((type, name, argc), out MethodInfo found)) methods[(type, name, argc)] = found = Lookup(type, name, argc);
+            return found;
+        }
+
+        static MethodInfo Lookup(Type type, string name, int argc)
         {
             for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
             {
