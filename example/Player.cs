@@ -95,6 +95,7 @@ public static class Player
         {
             var text = t.GetComponent<Text>();
             if (text && text.enabled) Console.WriteLine("  " + Path(t) + ": " + text.text);
+            if (name != "" && !text && !t.GetComponent<Image>()) Console.WriteLine("  " + Path(t));
             var picture = t.GetComponent<Image>();
             if (picture && (picture.sprite || picture.fillAmount < 1) && !t.GetComponent<Selectable>())
                 Console.WriteLine("  " + Path(t) + " (" + (picture.sprite ? picture.sprite.name : "fill " + picture.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)) + ")");
@@ -111,7 +112,9 @@ public static class Player
         var player = GameObject.FindGameObjectWithTag("Player");
         if (player == null) return;
         var animator = player.GetComponent<Animator>();
-        Console.WriteLine("  player at " + player.transform.position + ", animator " + (animator.enabled ? "on" : "off")
+        Quaternion q = player.transform.rotation;
+        double heading = Math.Atan2(2 * (q.w * q.y + q.x * q.z), 1 - 2 * (q.y * q.y + q.x * q.x)) * 180 / Math.PI;
+        Console.WriteLine("  player at " + player.transform.position + " heading " + heading.ToString("0", CultureInfo.InvariantCulture) + ", animator " + (animator.enabled ? "on" : "off")
             + " " + string.Join(" ", animator.Parameters.Select(p => p.Key + "=" + p.Value)) + ", run layer " + animator.GetLayerWeight(1));
         var views = player.GetComponent<CameraViews>().views.Where(v => v && v.activeInHierarchy).Select(v => v.name);
         Console.WriteLine("  camera views: " + string.Join(", ", views));

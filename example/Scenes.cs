@@ -287,7 +287,8 @@ public static partial class Scenes
             ("Slides", new[] { "ShortSlide", "LongSlide" }, settings.SelectSlideAnimation),
             ("Lands", new[] { "DefaultLanding", "HeroicLand" }, null),
         };
-        var lockable = new Dictionary<string, Button>();
+        string[] lockable = { "SpeedVault", "KongVault", "DashVault", "FrontFlipVault", "LongJumpVault", "HeroicLand" };
+        var buttons = new Dictionary<string, Button>();
         foreach (var (set, choices, select) in sets)
         {
             var page = UI(set, settings.AnimationsPack, set == "Vaults");
@@ -299,14 +300,14 @@ public static partial class Scenes
                 button = Btn(choice, page.transform, () => settings.HighlightButton((RectTransform)button.transform));
                 if (select != null) button.onClick.AddListener(() => select(choice));
                 UI("Icon", button.transform).AddComponent<Image>();
+                buttons[choice] = button;
+                if (!lockable.Contains(choice)) continue;
                 var lockImage = UI("Lock", button.transform).AddComponent<Image>();
                 lockImage.sprite = Asset<Sprite>("Locked");
                 lockImage.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-                lockable[choice] = button;
             }
         }
-        settings.animationsButton = new[] { "SpeedVault", "KongVault", "DashVault", "FrontFlipVault", "LongJumpVault", "HeroicLand" }
-            .Select(n => lockable[n]).ToArray();
+        settings.animationsButton = lockable.Select(n => buttons[n]).ToArray();
         foreach (var button in settings.animationsButton) button.interactable = false;
         return settings;
     }

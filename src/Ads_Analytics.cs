@@ -45,9 +45,7 @@ public class Ads_Analytics : MonoBehaviour
     //ShowBanner Function Calling When ShowAds
     public void ShowBanner()
     {
-        // Checks the "MyRemoveAds" key rather than AdsPlugin._RemoveAdPrefs, so the two overloads
-        // can disagree.
-        if (PlayerPrefs.GetInt("MyRemoveAds") == 1)
+        if (PlayerPrefs.GetInt(AdsPlugin._RemoveAdPrefs) == 1)
             return;
         // Hides first so repeated calls do not stack banners.
         HideBanner();

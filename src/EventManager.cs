@@ -181,15 +181,11 @@ public class EventManager : MonoBehaviour
     {
         UnlockFullGame();
     }
-    /// <summary>
-    /// Refreshes the mission screen directly rather than raising OnPurchaseMedals, and does nothing
-    /// when that screen isn't loaded.
-    /// </summary>
     public void PurchaseMedalsEvent()
     {
-        if (MissionSelection.instance != null)
+        if (OnPurchaseMedals != null)
         {
-            MissionSelection.instance.UpdateMedals();
+            OnPurchaseMedals();
         }
     }
     public void HealthBoostersEvent()

@@ -451,8 +451,7 @@ public class GamePlayManager : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("CurrentSlide"))
         {
-            // The saved slide choice is passed through the vault select event.
-            EventManager.Instance.VaultSelectEvent(PlayerPrefs.GetString("CurrentSlide"));
+            EventManager.Instance.SlideSelectEvent(PlayerPrefs.GetString("CurrentSlide"));
         }
     }
 
@@ -465,9 +464,9 @@ public class GamePlayManager : MonoBehaviour
             // Reset first so a slightly negative leftover timer does not eat into the granted
             // time.
             timer = 0;
-            // This index is currentLevel, not currentLevel - 1 as at level start, so the next
-            // level's time is halved; a 120 s entry gives 60 s.
-            timeReward = levelsTime[currentLevel] / 2f;
+            // Half of this level's time, read at currentLevel - 1 as at level start; a 120 s entry
+            // gives 60 s.
+            timeReward = levelsTime[currentLevel - 1] / 2f;
             timer += timeReward;
             GameConstants.LevelFailed = false;
             timeEnd = false;

@@ -138,18 +138,21 @@ public class GameSettings : MonoBehaviour
     public void SelectVaultAnimation(string vault)
     {
         SoundManager.Instance.PlayBtnClickSound();
+        PlayerPrefs.SetString("CurrentVault", vault);
         EventManager.Instance.VaultSelectEvent(vault);
     }
 
     public void SelectClimbAnimation(string climb)
     {
         SoundManager.Instance.PlayBtnClickSound();
+        PlayerPrefs.SetString("CurrentClimb", climb);
         EventManager.Instance.ClimbSelectEvent(climb);
     }
 
     public void SelectSlideAnimation(string slide)
     {
         SoundManager.Instance.PlayBtnClickSound();
+        PlayerPrefs.SetString("CurrentSlide", slide);
         EventManager.Instance.SlideSelectEvent(slide);
     }
 

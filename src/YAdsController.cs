@@ -228,9 +228,9 @@ public class YAdsController : MonoBehaviour
  
     public static bool Rate(int rate)
     {
-        // Random.Range with ints returns 0 to 99, so a rate of 100 or more always passes, 0 passes
-        // one time in 100, and 30 passes 31 times in 100.
-        return rate >= UnityEngine.Random.Range(0, 100);
+        // Random.Range with ints returns 0 to 99, so a rate of 100 or more always passes, 0 never
+        // passes, and 30 passes 30 times in 100.
+        return rate > UnityEngine.Random.Range(0, 100);
 
     }
 }

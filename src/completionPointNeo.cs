@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Linq;
 using UnityEngine.SceneManagement;
+using ControlFreak2;
 
 public class completionPointNeo : MonoBehaviour
 {
@@ -12,7 +13,11 @@ public class completionPointNeo : MonoBehaviour
 
     void Update()
     {
-        
+        // A tap while the player is inside runs the button-press events.
+        if (inRange && CF2Input.GetMouseButtonDown(0))
+        {
+            StartCoroutine(eventWait());
+        }
     }
 
     public List<string> Sudden_tags;

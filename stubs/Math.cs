@@ -82,9 +82,6 @@ namespace UnityEngine
             float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
-
-        // Degrees about y, the heading the example prints.
-        public float heading { get { return (float)(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (y * y + x * x)) * 180 / Math.PI); } }
     }
 
     public static class Mathf
