@@ -58,7 +58,7 @@ namespace UnityEngine.Android
     public static class Permission
     {
         public const string ExternalStorageWrite = "android.permission.WRITE_EXTERNAL_STORAGE";
-        static readonly HashSet<string> granted = new HashSet<string>();
+        internal static readonly HashSet<string> granted = new HashSet<string>();
 
         public static bool HasUserAuthorizedPermission(string permission) { return granted.Contains(permission); }
 

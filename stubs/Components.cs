@@ -38,7 +38,7 @@ namespace UnityEngine
 
     public static class AudioListener
     {
-        static bool paused;
+        internal static bool paused;
         public static bool pause
         {
             get { return paused; }

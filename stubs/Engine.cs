@@ -100,6 +100,8 @@ namespace UnityEngine
             sceneIndex = pendingScene = -1;
             QuitRequested = false;
             Time.timeScale = 1;
+            AudioListener.paused = false;
+            Android.Permission.granted.Clear();
             PlayerPrefs.Clear();
         }
 
