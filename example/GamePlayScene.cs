@@ -235,6 +235,7 @@ public static partial class Scenes
         climbable.anim_Id = animId;
         climbable.targetPosition = Obj("Target", climbable.transform).transform;
         climbable.targetPosition.localPosition = new Vector3(0, 2, -0.5f);
+        climbable.targetPosition.rotation = Quaternion.Euler(new Vector3(0, 20 + animId, 0));
         climbable.backCollider = Obj("Back", climbable.transform).AddComponent<BoxCollider>();
         return climbable;
     }
