@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         bool muted;
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
 
         public bool mute
         {
@@ -28,11 +27,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             Debug.Log("[audio] " + name + " plays " + (clip ? clip.name : "nothing") + (mute ? " (muted)" : ""));
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 
@@ -80,7 +78,7 @@ namespace UnityEngine
     public class Collision
     {
         public Collision(Collider other) { collider = other; }
-        public Collider collider { get; }
+        internal Collider collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
     }
 

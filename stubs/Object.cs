@@ -97,7 +97,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
-        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+        internal T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public void SendMessage(string methodName, object value = null)
         {
