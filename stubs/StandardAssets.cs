@@ -28,10 +28,10 @@ namespace UnityStandardAssets.CrossPlatformInput
     public static class CrossPlatformInputManager
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        static readonly HashSet<string> buttons = new HashSet<string>();
+        static readonly Dictionary<string, bool> buttons = new Dictionary<string, bool>();
 
         public static void SetAxis(string name, float value) { axes[name] = value; }
-        public static void SetButtonUp(string name) { buttons.Remove(name); }
+        public static void SetButtonUp(string name) { buttons[name] = false; }
     }
 
     public class ButtonHandler : MonoBehaviour
