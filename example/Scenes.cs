@@ -200,7 +200,7 @@ public static partial class Scenes
         Btn("Back", levelPanel.transform, levels.OnBtnBack, Open(missionPanel));
         UI("Panel", levelPanel.transform);
         unlockGame.Add(Btn("UnLockFullGame (2)", levelPanel.transform).gameObject);
-        var areaLocks = new[] { areas[0], areas[1], areas[2] }.Select((area, i) =>
+        var areaLocks = areas.Select((area, i) =>
         {
             var panel = UI(area, levelPanel.transform, i == 0);
             missions.missions[i] = panel.transform;

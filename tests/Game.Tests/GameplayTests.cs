@@ -5,8 +5,6 @@ using Xunit;
 
 public class GameplayTests
 {
-    static bool Shown(string path) { return Game.Active(path); }
-
     // Job 16: the saved level at its spawn point with its time and name, music, tutorial, saved choices applied.
     [Fact]
     public void CampaignLevelStartsAtItsSpawnWithSavedChoices()
@@ -15,15 +13,15 @@ public class GameplayTests
         Assert.Equal("Level 1", Game.Text("Canvas/Level"));
         Assert.Equal("01:59", Game.Text("Canvas/Time"));
         Assert.Contains("[audio] MusicSource plays GamePlayMusic", Game.Log);
-        Assert.True(Shown("Canvas/Tutorial"));
-        Assert.Equal(new[] { "DashVault" }, new[] { "Vault", "SpeedVault", "KongVault", "DashVault", "FrontFlipVault", "LongJumpVault" }.Where(n => Shown("Levels/Level_1/Hurdle/" + n)));
-        Assert.True(Shown("Levels/Level_1/Slide/LongSlide") && !Shown("Levels/Level_1/Slide/ShortSlide"));
-        Assert.True(Shown("Levels/Level_1/ShortClimb/CatClimb"));
+        Assert.True(Game.Active("Canvas/Tutorial"));
+        Assert.Equal(new[] { "DashVault" }, new[] { "Vault", "SpeedVault", "KongVault", "DashVault", "FrontFlipVault", "LongJumpVault" }.Where(n => Game.Active("Levels/Level_1/Hurdle/" + n)));
+        Assert.True(Game.Active("Levels/Level_1/Slide/LongSlide") && !Game.Active("Levels/Level_1/Slide/ShortSlide"));
+        Assert.True(Game.Active("Levels/Level_1/ShortClimb/CatClimb"));
         Assert.Equal(1, Game.Animator.GetLayerWeight(1));
         Assert.True(Game.Animator.GetBool("HighJump"));
 
         Game.Play("LevelNo=4");
-        Assert.Equal(new[] { "Level_4" }, Enumerable.Range(1, 15).Select(n => "Level_" + n).Where(n => Shown("Levels/" + n)));
+        Assert.Equal(new[] { "Level_4" }, Enumerable.Range(1, 15).Select(n => "Level_" + n).Where(n => Game.Active("Levels/" + n)));
         Assert.Equal(30, Game.Obj("Player").transform.position.z);
         Assert.Equal("02:29", Game.Text("Canvas/Time"));
     }
@@ -36,10 +34,10 @@ public class GameplayTests
         Assert.Equal("Challenge Mode", Game.Text("Canvas/Level"));
         Assert.Equal("07:59", Game.Text("Canvas/Time"));
         int first = GameConstants.currentChallengeCourseIndex;
-        Assert.True(Shown("Levels/Challenge_" + (first + 1)) && !Shown("Levels/Level_1"));
+        Assert.True(Game.Active("Levels/Challenge_" + (first + 1)) && !Game.Active("Levels/Level_1"));
         Game.Do("click Pause", "click Restart", "wait 0.1");
         Assert.Equal(1 - first, GameConstants.currentChallengeCourseIndex);
-        Assert.True(Shown("Levels/Challenge_" + (2 - first)));
+        Assert.True(Game.Active("Levels/Challenge_" + (2 - first)));
     }
 
     // Job 18: at 0 the level fails, time freezes for the 10 s continue countdown, then fail analytics; Cancel.
@@ -51,16 +49,16 @@ public class GameplayTests
         Assert.Equal("You Have Run Out Of Time...", Game.Text("Canvas/FailureText"));
         Assert.Contains("[audio] LevelEndSound plays LevelFail", Game.Log);
         Assert.Equal(0, Time.timeScale);
-        Assert.True(Shown("Canvas/RewardedVideoPanel/TimerPanel"));
+        Assert.True(Game.Active("Canvas/RewardedVideoPanel/TimerPanel"));
         string time = Game.Text("Canvas/Time");
         Player.Wait(5);
         Assert.Equal(0.5f, Game.Get<Image>("Canvas/RewardedVideoPanel/TimerPanel/Fill").fillAmount, 1);
         Player.Wait(5.1f);
-        Assert.False(Shown("Canvas/RewardedVideoPanel/TimerPanel"));
+        Assert.False(Game.Active("Canvas/RewardedVideoPanel/TimerPanel"));
         Assert.Equal(time, Game.Text("Canvas/Time"));
         Game.Do("click Cancel");
-        Assert.True(Shown("Canvas/Level Failed Dialogue"));
-        Assert.False(Shown("Canvas/RewardedVideoPanel"));
+        Assert.True(Game.Active("Canvas/Level Failed Dialogue"));
+        Assert.False(Game.Active("Canvas/RewardedVideoPanel"));
     }
 
     // Job 19: a video after the time-out gives half the level's time and at least half health.
@@ -75,7 +73,7 @@ public class GameplayTests
         Assert.Equal(50, PlayerHealth.Instance.health);
         Assert.Equal(0.5f, PlayerHealth.Instance.healthBar.fillAmount);
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Shown("Canvas/RewardedVideoPanel"));
+        Assert.False(Game.Active("Canvas/RewardedVideoPanel"));
         Assert.False(SoundManager.Instance.musicSource.mute);
     }
 
@@ -85,12 +83,12 @@ public class GameplayTests
     {
         Game.Play("LevelNo=1,Medals=3");
         Game.Do("touch Medal", "wait 0.1");
-        Assert.True(Shown("Canvas/MedalPopup"));
+        Assert.True(Game.Active("Canvas/MedalPopup"));
         Assert.Equal(4, Game.Pref("Medals"));
         Assert.False(Game.Obj("Levels/Level_1/Medal").activeSelf);
         Game.Do("wait 0.5");
         Assert.Equal("1", Game.Text("Canvas/MedalCount"));
-        Assert.False(Shown("Canvas/MedalPopup"));
+        Assert.False(Game.Active("Canvas/MedalPopup"));
 
         Game.Do("touch Clock", "wait 0.2");
         Assert.Equal("+10", Game.Text("Canvas/TimeBonus/Text"));
@@ -105,7 +103,7 @@ public class GameplayTests
     {
         Game.Play("LevelNo=2,Mission1Levels=2,TotalScore=250");
         Game.Do("touch Finish", "wait 1.5");
-        Assert.True(Shown("Canvas/GameCompleteDailogue"));
+        Assert.True(Game.Active("Canvas/GameCompleteDailogue"));
         Assert.Equal(new[] { "200", "Private" }, new[] { "Score", "Rank" }.Select(n => Game.Text("Canvas/GameCompleteDailogue/BG/" + n)));
         Assert.Equal(new[] { 450, 3, 1 }, new[] { "TotalScore", "Mission1Levels", "SpeedVault" }.Select(Game.Pref));
         Assert.Equal("Private", PlayerPrefs.GetString("Rank"));
@@ -127,7 +125,7 @@ public class GameplayTests
         Assert.True(GameConstants.Paused && AudioListener.pause);
         Game.Do("click Resume");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Shown("Canvas/PauseDialogue"));
+        Assert.False(Game.Active("Canvas/PauseDialogue"));
         Game.Do("wait 2", "click Pause", "click Restart", "wait 0.1");
         Assert.Equal("01:59", Game.Text("Canvas/Time"));
         Game.Do("click Pause", "click MainMenu", "wait 0.1");
@@ -137,11 +135,11 @@ public class GameplayTests
         Game.Do("touch Finish", "wait 1.5", "click Rate");
         Game.Do("click RateUs");
         Assert.Contains("[application] open https://play.google.com/store/apps/details?id=", Game.Log);
-        Assert.True(Shown("Canvas/GameCompleteDailogue"));
+        Assert.True(Game.Active("Canvas/GameCompleteDailogue"));
         Game.Do("click Rate", "click No");
-        Assert.True(Shown("Canvas/GameCompleteDailogue") && !Shown("Canvas/RateUsDialogue"));
+        Assert.True(Game.Active("Canvas/GameCompleteDailogue") && !Game.Active("Canvas/RateUsDialogue"));
         Game.Do("click Continue");
-        Assert.False(Shown("Canvas/GameCompleteDailogue"));
+        Assert.False(Game.Active("Canvas/GameCompleteDailogue"));
         Game.Do("touch Finish", "wait 1.5", "click Next", "wait 0.1");
         Assert.Equal("Level 2", Game.Text("Canvas/Level"));
 
@@ -156,16 +154,16 @@ public class GameplayTests
     public void GameplayTutorialShowsControlsAfterTap()
     {
         Game.Play("LevelNo=1");
-        Assert.False(Shown("Canvas/Controls") || Shown("Canvas/JS"));
-        Assert.True(Shown("Canvas/Tutorial/Hint/Arrow"));
+        Assert.False(Game.Active("Canvas/Controls") || Game.Active("Canvas/JS"));
+        Assert.True(Game.Active("Canvas/Tutorial/Hint/Arrow"));
         Game.Do("wait 1");
         Assert.True(Game.Get<Text>("Canvas/Tutorial/Hint").enabled && Game.Get<Animator>("Canvas/Tutorial/Hint/Hand").enabled);
         Game.Do("tap", "wait 1.6");
-        Assert.False(Shown("Canvas/Tutorial"));
-        Assert.True(Shown("Canvas/Controls") && Shown("Canvas/JS") && Shown("Canvas/JS_Text"));
+        Assert.False(Game.Active("Canvas/Tutorial"));
+        Assert.True(Game.Active("Canvas/Controls") && Game.Active("Canvas/JS") && Game.Active("Canvas/JS_Text"));
         Assert.Equal(0.6f, Game.Obj("Canvas/Tutorial/Hint/Hand").transform.localScale.x);
 
         Game.Play("LevelNo=2");
-        Assert.True(Shown("Canvas/Controls") && !Shown("Canvas/Tutorial"));
+        Assert.True(Game.Active("Canvas/Controls") && !Game.Active("Canvas/Tutorial"));
     }
 }
