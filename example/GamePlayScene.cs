@@ -151,6 +151,7 @@ public static partial class Scenes
         // Main camera
         var camera = Obj("Main Camera", null);
         camera.AddComponent<Camera>();
+        camera.AddComponent<AudioListener>();
         camera.AddComponent<FPSDisplay>();
         var shader = Asset<Shader>("ImageEffect");
         camera.AddComponent<GrayscaleEffect>().shader = shader;

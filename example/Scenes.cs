@@ -107,6 +107,9 @@ public static partial class Scenes
     // ---- scene 1 ----
     static void MainMenu()
     {
+        var camera = Obj("Main Camera", null);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioListener>();
         var canvas = UI("Canvas", null).transform;
         var tutorial = canvas.gameObject.AddComponent<MenuTutorial>();
         var menu = UI("MainMenu", canvas).AddComponent<MainMenuController>();

@@ -69,8 +69,11 @@ public class SoundManager : MonoBehaviour
         musicSource.mute = mute || !MySettings.musicOn;
     }
 
+    /// <summary>
+    /// Switches the loaded scene's listener, so a scene loaded afterwards hears through its own.
+    /// </summary>
     public void EnableAudioListener(bool enable)
     {
-        AudioListener.pause = !enable;
+        FindObjectOfType<AudioListener>().enabled = enable;
     }
 }

@@ -34,19 +34,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { }
     }
 
-    public static class AudioListener
-    {
-        internal static bool paused;
-        public static bool pause
-        {
-            get { return paused; }
-            set
-            {
-                if (paused != value) Debug.Log("[audio] " + (value ? "paused" : "resumed"));
-                paused = value;
-            }
-        }
-    }
+    // The scene's ears; it prints when it is switched off or on.
+    public class AudioListener : Behaviour { }
 
     public class ParticleSystem : Component
     {

@@ -100,7 +100,6 @@ namespace UnityEngine
             sceneIndex = pendingScene = -1;
             QuitRequested = false;
             Time.timeScale = 1;
-            AudioListener.paused = false;
             Android.Permission.granted.Clear();
             PlayerPrefs.Clear();
         }
@@ -221,6 +220,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool value)
         {
+            if (b is AudioListener) Debug.Log("[audio] listener " + (value ? "on" : "off"));
             if (!(b is MonoBehaviour mb) || !mb.awoken || !mb.gameObject.activeInHierarchy) return;
             if (value) Wake(mb);
             else Disable(mb);

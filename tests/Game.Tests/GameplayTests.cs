@@ -122,14 +122,17 @@ public class GameplayTests
         Game.Play("LevelNo=1");
         Game.Do("click Pause");
         Assert.Equal(0, Time.timeScale);
-        Assert.True(GameConstants.Paused && AudioListener.pause);
+        Assert.True(GameConstants.Paused && !Game.Get<AudioListener>("Main Camera").enabled);
         Game.Do("click Resume");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Game.Active("Canvas/PauseDialogue"));
+        Assert.True(Game.Get<AudioListener>("Main Camera").enabled);
         Game.Do("wait 2", "click Pause", "click Restart", "wait 0.1");
         Assert.Equal("01:59", Game.Text("Canvas/Time"));
+        Assert.True(Game.Get<AudioListener>("Main Camera").enabled);
         Game.Do("click Pause", "click MainMenu", "wait 0.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.True(Game.Get<AudioListener>("Main Camera").enabled);
 
         Game.Play("LevelNo=1");
         Game.Do("touch Finish", "wait 1.5", "click Rate");
