@@ -16,6 +16,7 @@ public static partial class Scenes
         var canvas = UI("Canvas", null).transform;
         var ui = canvas.gameObject.AddComponent<GamePlayUIManager>();
         var manager = Obj("GamePlayManager", null).AddComponent<GamePlayManager>();
+        manager.currentLevel = 1;
         var settings = Settings(canvas, "GameSettings (1)", "Unlock All animations", false);
         manager.settings = settings;
         settings.unlockGameBtn = new[] { settings.transform.Find("UnLockFullGame").gameObject };

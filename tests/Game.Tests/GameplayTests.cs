@@ -75,6 +75,11 @@ public class GameplayTests
         Assert.Equal(1, Time.timeScale);
         Assert.False(Game.Active("Canvas/RewardedVideoPanel"));
         Assert.False(SoundManager.Instance.musicSource.mute);
+
+        Game.Play("ChallangeMode=1");
+        Player.Wait(480.1f);
+        Game.Do("click WatchVideo", "wait 1");
+        Assert.Equal("00:58", Game.Text("Canvas/Time"));
     }
 
     // Job 20: a medal adds one with its popup; a clock adds the level's bonus after 0.5 s.
