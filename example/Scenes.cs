@@ -96,7 +96,6 @@ public static partial class Scenes
         channel.AddComponent<Ads_Analytics>();
         channel.AddComponent<YAdsController>();
 
-        Obj("AnalyticsManager", null).AddComponent<mAnalyticsManager>();
         Obj("GoogleMobileAds", null).AddComponent<GoogleMobileAdsDemoScript>();
         Obj("Permissions", null).AddComponent<AndroidPermissionsUsage>();
         var canvas = UI("Canvas", null);
@@ -110,6 +109,7 @@ public static partial class Scenes
         var camera = Obj("Main Camera", null);
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioListener>();
+        Obj("AnalyticsManager", null).AddComponent<mAnalyticsManager>();
         var canvas = UI("Canvas", null).transform;
         var tutorial = canvas.gameObject.AddComponent<MenuTutorial>();
         var menu = UI("MainMenu", canvas).AddComponent<MainMenuController>();

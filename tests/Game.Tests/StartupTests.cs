@@ -85,7 +85,7 @@ public class StartupTests
         Assert.Contains("Analytic:  4   MainMenu    1", Game.Log);
         Assert.Contains("Analytic:  5   MainMenu    1", Game.Log);
         Assert.Contains("Analytic:  6   MainMenu    1", Game.Log);
-        mAnalyticsManager.instance.GameDesignButtonClick("Play,Select");
+        Game.Do("send AnalyticsManager GameDesignButtonClick Play,Select");
         Assert.Contains("=======mAnalyticsManager======> Play" + Environment.NewLine + "=======mAnalyticsManager======> Select", Game.Log);
     }
 }
