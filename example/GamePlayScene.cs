@@ -19,7 +19,7 @@ public static partial class Scenes
         manager.currentLevel = 1;
         var settings = Settings(canvas, "GameSettings (1)", "Unlock All animations", false);
         manager.settings = settings;
-        settings.unlockGameBtn = new[] { settings.transform.Find("UnLockFullGame").gameObject };
+        settings.unlockGameBtn = new[] { Btn("UnLockFullGame", settings.transform).gameObject };
 
         // HUD
         manager.levelText = Label("Level", canvas);

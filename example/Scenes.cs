@@ -131,7 +131,8 @@ public static partial class Scenes
         foreach (string hidden in new[] { "MoreApps", "Restore", "Achievement", "LeaderBoard", "PrivacyPolicy" })
             Btn(hidden, menu.transform, menu.OnBtnMoreApps);
         menu.removeAdsBtn = Btn("RemoveAds", menu.transform).gameObject;
-        Btn("Play", menu.transform, menu.OnBtnPlay, Open(menu.gameObject, false), Open(modePanel));
+        var play = Btn("Play", menu.transform, menu.OnBtnPlay, Open(menu.gameObject, false), Open(modePanel));
+        play.GetComponent<RectTransform>().anchoredPosition = new Vector2(-200, 0);
         Btn("Settings", menu.transform, menu.OnBtnSettings);
         Btn("Exit", menu.transform, menu.OnBtnExit);
         menu.medalText = Label("Medals", menu.transform, "0");
@@ -236,7 +237,6 @@ public static partial class Scenes
         snow.RwPanel = levels.LevelUnlockRWPanel;
         tutorial.levelSelectionIndicator = UI("LevelIndicator", levels.levels[0]).AddComponent<Animator>();
 
-        unlockGame.Add(settings.transform.Find("UnLockFullGame").gameObject);
         settings.unlockGameBtn = unlockGame.ToArray();
     }
 
@@ -260,7 +260,6 @@ public static partial class Scenes
         Btn("Back", panel.transform, audio.OnBtnBack);
         settings.tutorial = Btn("Tutorial", panel.transform).gameObject;
         settings.RemoveAdsButton = Btn("RemoveAds", panel.transform).gameObject;
-        Btn("UnLockFullGame", panel.transform);
         settings.healthBoostersText = Label("HealthBoosters", panel.transform);
         settings.staminaBoostersText = Label("StaminaBoosters", panel.transform);
 

@@ -17,6 +17,8 @@ public class MenuTests
         Assert.Contains("[audio] MusicSource plays MenuMusic", Game.Log);
         Assert.All(new[] { "MoreApps", "Restore", "RemoveAds", "Achievement", "LeaderBoard", "PrivacyPolicy" }, n => Assert.False(Game.Active("Canvas/MainMenu/" + n)));
         Assert.Equal(0, Game.Get<RectTransform>("Canvas/MainMenu/Play").anchoredPosition.x);
+        Assert.All(new[] { "ModeSelection/UnLockFullGame", "MissionSelection/UnLockFullGame (1)", "LevelSelection/UnLockFullGame (2)", "GameSettings/UnLockFullGame" },
+            n => Assert.False(Game.Obj("Canvas/SelectionScreen/" + n)?.activeSelf ?? false));
         Assert.Equal(-200, Game.Obj(Settings + "Sound").transform.localPosition.x);
         Assert.Equal(0, Game.Obj(Settings + "Music").transform.localPosition.x);
         Assert.False(Game.Obj(Settings + "Store").activeSelf);
