@@ -9,7 +9,7 @@ public class MenuTests
     const string Levels = "Canvas/SelectionScreen/LevelSelection/";
     const string Vaults = Settings + "AllPanels/AnimationsPanel/AnimationsPack/Vaults/";
 
-    // Job 5: music, hidden store and social buttons, Play centred, Sound and Music moved, Panel removed.
+    // Job 5: music, hidden store, social and unlock buttons, Play centred, Sound and Music moved, Panel removed.
     [Fact]
     public void MainMenuOpensWithMusicAndHiddenButtons()
     {
