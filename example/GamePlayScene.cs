@@ -281,6 +281,7 @@ public static partial class Scenes
         turn.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
         Obj("TurnTarget", turn.transform).transform.localPosition = new Vector3(0, 0, 1);
         Obj("TurnView", turn.transform, false);
+        Climb("Ledge", level, ClimbableType.ShortClimb, 11, new Vector3(0, 0, 22)).gameObject.layer = LayerMask.NameToLayer("ShortClimb");
         Climb("Balance", level, ClimbableType.Balance, 13, new Vector3(0, 0, 30));
         Climb("LongClimb", level, ClimbableType.LongClimb, 14, new Vector3(0, 0, 35));
         Trigger("Dismount", level, new Vector3(0, 3, 32), "dismount");

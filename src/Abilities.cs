@@ -80,6 +80,7 @@ public class Abilities : MonoBehaviour
             Debug.Log("short climb");
             action_button.interactable = true;
             shortClimb = true;
+            climbableObject = other.gameObject;
         }
     }
 
@@ -178,8 +179,7 @@ public class Abilities : MonoBehaviour
         if (character.climbing || character.climbingPipe)
         {
             EventManager.Instance.AbilityStart();
-            // Assumes climbableObject is set; a ShortClimb-layer contact sets shortClimb without
-            // setting it.
+            // climbableObject is the Climb or ShortClimb piece last touched.
             climbableObject.GetComponent<Climbable>().SetPlayerPosition();
             StartCoroutine(LadderEnter());
         }

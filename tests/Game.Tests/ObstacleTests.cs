@@ -60,6 +60,9 @@ public class ObstacleTests
         Assert.False(Game.Get<Rigidbody>("Player").useGravity);
         Game.Do("send Player OnClimbDismountDone");
         Assert.True(Game.Get<Rigidbody>("Player").useGravity);
+        Game.Do("leave ShortClimb", "touch Ledge", "send Player CrossObstacle");
+        Assert.False(Game.Get<Rigidbody>("Player").useGravity);
+        Game.Do("send Player OnClimbDismountDone", "leave Ledge");
 
         Game.Do("touch Pipe");
         Assert.True(character.climbingPipe);
