@@ -199,14 +199,14 @@ public class LevelSelection : MonoBehaviour
 			UnityEngine.PlayerPrefs.SetInt ("Mission1Levels", UnityEngine.PlayerPrefs.GetInt ("Mission1Levels") + 1);
 		}
 
-			// When forest is already full, every call adds one desert level here. Counts above 5
-			// are clamped by the next check.
-			if (UnityEngine.PlayerPrefs.GetInt ("Mission1Levels") >= 5) {
+			// Only when forest was already full does the call add one desert level here.
+			else if (UnityEngine.PlayerPrefs.GetInt ("Mission1Levels") >= 5) {
 			UnityEngine.PlayerPrefs.SetInt ("Mission1Levels", 5);
 			UnityEngine.PlayerPrefs.SetInt ("Mission2Levels", UnityEngine.PlayerPrefs.GetInt ("Mission2Levels") + 1);
 		}
 
-			if (UnityEngine.PlayerPrefs.GetInt ("Mission2Levels") >= 5) {
+			// A desert count pushed past 5 was already full: it is clamped back and snow gets the level.
+			if (UnityEngine.PlayerPrefs.GetInt ("Mission2Levels") > 5) {
 			UnityEngine.PlayerPrefs.SetInt ("Mission2Levels", 5);
 			UnityEngine.PlayerPrefs.SetInt ("Mission3Levels", UnityEngine.PlayerPrefs.GetInt ("Mission3Levels") + 1);
 		}

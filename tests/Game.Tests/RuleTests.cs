@@ -46,11 +46,11 @@ public class RuleTests
         Assert.Contains("[social] report progress 100 on ACHIEVEMENT_ID_PLACEHOLDER", Game.Log);
     }
 
-    // LevelSelection.UnlockNextLevel: forest first, then desert, then snow, each capped at 5.
+    // LevelSelection.UnlockNextLevel: one level a call, forest first, then desert, then snow, each capped at 5.
     [Fact]
     public void NextLevelOverflowsIntoNextArea()
     {
-        foreach (var (before, after) in new[] { ("1,0,0", "2,0,0"), ("4,0,0", "5,1,0"), ("5,4,0", "5,5,1"), ("5,5,4", "5,5,5"), ("5,5,5", "5,5,5") })
+        foreach (var (before, after) in new[] { ("4,0,0", "5,0,0"), ("5,0,0", "5,1,0"), ("5,4,0", "5,5,0"), ("5,5,4", "5,5,5"), ("5,5,5", "5,5,5") })
         {
             int[] counts = before.Split(',').Select(int.Parse).ToArray();
             Game.Start("Mission1Levels=" + counts[0] + ",Mission2Levels=" + counts[1] + ",Mission3Levels=" + counts[2]);
