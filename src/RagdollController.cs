@@ -67,7 +67,7 @@ public class RagdollController : MonoBehaviour
     {
         Player.transform.position = Pos.transform.position;
         Player.transform.rotation = Pos.transform.rotation;
-        Player.GetComponent<Rigidbody>().MovePosition(Vector3.forward * 10);
+        Player.GetComponent<Rigidbody>().MovePosition(Pos.transform.position);
 
         for (int i = 0; i < Parts.Count; i++)
         {

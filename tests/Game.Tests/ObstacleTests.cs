@@ -113,12 +113,14 @@ public class ObstacleTests
     public void BoxingBagRagdollAndRecovery()
     {
         StartLevelOne();
+        Vector3 hit = Game.Obj("Player").transform.position;
         Game.Do("touch BoxingBag");
         Assert.False(Game.Animator.enabled || Game.Get<CapsuleCollider>("Player").enabled);
         var parts = Game.Get<RagdollController>("Player").Parts;
         Assert.All(parts, p => Assert.False(p.GetComponent<Rigidbody>().isKinematic));
         Assert.True(parts[10].GetComponent<SphereCollider>().enabled && parts[8].GetComponent<BoxCollider>().enabled);
         Game.Do("send Player DeactiveRD");
+        Assert.Equal(hit, Game.Obj("Player").transform.position);
         Assert.True(Game.Animator.enabled && Game.Get<CapsuleCollider>("Player").enabled);
         Assert.All(parts, p => Assert.True(p.GetComponent<Rigidbody>().isKinematic));
     }
