@@ -282,7 +282,8 @@ public static partial class Scenes
         Obj("TurnTarget", turn.transform).transform.localPosition = new Vector3(0, 0, 1);
         Obj("TurnView", turn.transform, false);
         Climb("Ledge", level, ClimbableType.ShortClimb, 11, new Vector3(0, 0, 22)).gameObject.layer = LayerMask.NameToLayer("ShortClimb");
-        Climb("Balance", level, ClimbableType.Balance, 13, new Vector3(0, 0, 30));
+        // The balance beam faces straight ahead, as the player does at the spawn point.
+        Climb("Balance", level, ClimbableType.Balance, 13, new Vector3(0, 0, 30)).targetPosition.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
         Climb("LongClimb", level, ClimbableType.LongClimb, 14, new Vector3(0, 0, 35));
         Trigger("Dismount", level, new Vector3(0, 3, 32), "dismount");
         Trigger("SpeedReduce", level, new Vector3(0, 0, 38), "speedreduse");

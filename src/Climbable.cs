@@ -99,7 +99,8 @@ public class Climbable : MonoBehaviour
         // the yaw difference closes.
         _lookRotation = (player.transform.rotation * Quaternion.Inverse(targetPosition.rotation));
 
-        while (Mathf.Abs(_lookRotation.y) > 0.0f)
+        // Runs at least once, so a player already facing the target still gets the action.
+        while (true)
         {
             // Each frame closes a fixed share of the gap, about a quarter at 60 fps (0.016 * 15 =
             // 0.24), so zero is never reached exactly; the 0.1 check ends the loop.

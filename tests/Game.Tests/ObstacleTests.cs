@@ -45,7 +45,9 @@ public class ObstacleTests
     {
         StartLevelOne();
         var character = ThirdPersonCharacter.Instance;
-        Game.Do("touch Wall");
+        Game.Do("touch Balance", "wait 0.5");
+        Assert.Equal(13, Game.Animator.GetInteger("ActionId"));
+        Game.Do("leave Balance", "touch Wall");
         Assert.True(character.climbing);
         Game.Do("send Player CrossObstacle", "wait 1");
         Assert.True(Vector3.Distance(Game.Obj(Level + "Wall/Target").transform.position, Game.Obj("Player").transform.position) <= 0.1f);
