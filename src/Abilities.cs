@@ -356,8 +356,7 @@ public class Abilities : MonoBehaviour
     
     public void TurnOnCamera(GameObject camera)
     {
-        // GetChild(0) throws rather than returning null when the hurdle has no children.
-        if (hurdle!=null && hurdle.transform.GetChild(0) != null)
+        if (hurdle!=null && hurdle.transform.childCount > 0)
             camPosition = hurdle.transform.GetChild(0);
         // Unparented so the camera stays put at the hurdle point instead of following the player.
         camera.transform.parent = null;

@@ -10,8 +10,17 @@ public class Analytics_Handler : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // Each new instance replaces Instance, and DontDestroyOnLoad keeps it across scene loads.
-        Instance = this;
+        // The first handler becomes Instance, and a copy loaded with a later scene destroys its
+        // own GameObject.
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+        else
+        if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
         DontDestroyOnLoad(gameObject);
     }
 

@@ -46,9 +46,7 @@ public class Climbable : MonoBehaviour
         {
             player.GetComponent<Animator>().SetInteger("ActionId", 0);
         }
-        // This branch ignores the tag, so any object leaving a LongClimb frees the player's
-        // constraints.
-        if (type == ClimbableType.LongClimb)
+        if (other.gameObject.tag == "Player" && type == ClimbableType.LongClimb)
         {
             player.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
             player.GetComponent<Rigidbody>().freezeRotation = true;

@@ -34,6 +34,8 @@ public class PositionReseter : MonoBehaviour
     /// </summary>
     public void ResetPos()
     {
+        // A wait still pending from another entry would freeze the game again.
+        StopAllCoroutines();
         Time.timeScale = 1f;
         Player.transform.position = Pos.transform.position;
         Player.transform.rotation = Pos.transform.rotation;
@@ -54,6 +56,7 @@ public class PositionReseter : MonoBehaviour
     public void NO ()
     {
         WatchVideoPanel.SetActive(false);
+        StopAllCoroutines();
         Time.timeScale = 1f;
     }
 

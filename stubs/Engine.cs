@@ -343,6 +343,11 @@ namespace UnityEngine
             if (c != null) c.done = true;
         }
 
+        internal static void StopAllCoroutines(MonoBehaviour owner)
+        {
+            foreach (var c in routines.Where(r => r.owner == owner)) c.done = true;
+        }
+
         internal static void Invoke(MonoBehaviour owner, string method, float delay) { invokes.Add((owner, method, time + delay)); }
 
         static void Step(Coroutine c)
