@@ -235,7 +235,7 @@ public class LevelSelection : MonoBehaviour
 	{
 		SoundManager.Instance.PlayBtnClickSound ();
 
-		RewardedVideo.Instance.SetRewardId (3);
+		RewardedVideo.Instance.SetRewardId ((int)RewardedVideo.Rewards.UnlockLevel);
 		RewardedVideo.Instance.ShowVideo ();
 	}
 
@@ -243,7 +243,7 @@ public class LevelSelection : MonoBehaviour
 	{
 		SoundManager.Instance.PlayBtnClickSound();
 
-		RewardedVideo.Instance.SetRewardId (3);
+		RewardedVideo.Instance.SetRewardId ((int)RewardedVideo.Rewards.UnlockLevel);
 		RewardedVideo.Instance.WatchVideoLevels ();
 	}
 

@@ -166,7 +166,7 @@ public class MainMenuController : MonoBehaviour
 
 	public void OnBtnWatchVideo ()
 	{
-		RewardedVideo.Instance.SetRewardId (5);
+		RewardedVideo.Instance.SetRewardId ((int)RewardedVideo.Rewards.Medals);
 		RewardedVideo.Instance.ShowVideo ();
 	}
 

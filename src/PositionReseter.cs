@@ -25,7 +25,7 @@ public class PositionReseter : MonoBehaviour
 
     public void WatchVideo ()
     {
-        RewardedVideo.Instance.SetRewardId(6);
+        RewardedVideo.Instance.SetRewardId((int)RewardedVideo.Rewards.ResetPosition);
         RewardedVideo.Instance.WatchVideo();
     }
 
