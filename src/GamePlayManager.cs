@@ -394,7 +394,7 @@ public class GamePlayManager : MonoBehaviour
     void SetAnimations()
     {
         // Each branch below that uses ability relies on an Abilities object being in the scene.
-        Abilities ability = FindObjectOfType(typeof(Abilities)) as Abilities;
+        Abilities ability = FindObjectOfType<Abilities>();
         if (PlayerPrefs.HasKey("CurrentVault"))
         {
             EventManager.Instance.VaultSelectEvent(PlayerPrefs.GetString("CurrentVault"));
