@@ -251,9 +251,8 @@ public class GamePlayManager : MonoBehaviour
         // run.
         PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore") + levelScore);
         totalMedals = PlayerPrefs.GetInt("Medals");
-        var missionLevelString = "";
+        var missionLevelString = "Mission1Levels";
         var LevelNo = PlayerPrefs.GetInt("LevelNo");
-        missionLevelString = "Mission1Levels";
 
 
         rankText.text = PlayerPrefs.GetString("Rank");
