@@ -106,19 +106,19 @@ public class GamePlayUIManager : MonoBehaviour
         canvas.transform.FindChild("Level Failed Dialogue/BG/Bts/RemoveAds (1)").gameObject.SetActive(false);
         canvas.transform.FindChild("GameCompleteDailogue/BG/RemoveAds").gameObject.SetActive(false);
 
-        GameObject GameSettings = canvas.transform.FindChild("GameSettings (1)").gameObject;
-        GameSettings.transform.FindChild("Store").gameObject.SetActive(false);
+        GameObject gameSettings = canvas.transform.FindChild("GameSettings (1)").gameObject;
+        gameSettings.transform.FindChild("Store").gameObject.SetActive(false);
 
         // The order matters. Sound's position is read before Sound is moved onto Store's slot, and
         // Music takes Sound's old place.
-        Vector3 temp = GameSettings.transform.FindChild("Sound").localPosition;
-        GameSettings.transform.FindChild("Music").localPosition = temp;
-        GameSettings.transform.FindChild("Sound").localPosition = GameSettings.transform.FindChild("Store").localPosition;
+        Vector3 soundPosition = gameSettings.transform.FindChild("Sound").localPosition;
+        gameSettings.transform.FindChild("Music").localPosition = soundPosition;
+        gameSettings.transform.FindChild("Sound").localPosition = gameSettings.transform.FindChild("Store").localPosition;
 
-        GameSettings.transform.FindChild("AllPanels/AnimationsPanel/UnlockNextAnimation").gameObject.SetActive(false);
-        GameSettings.transform.FindChild("AllPanels/AnimationsPanel/Unlock All animations").gameObject.SetActive(false);
-        GameSettings.transform.FindChild("UnLockFullGame").gameObject.SetActive(false);
-        GameSettings.transform.FindChild("Tutorial").gameObject.SetActive(false);
+        gameSettings.transform.FindChild("AllPanels/AnimationsPanel/UnlockNextAnimation").gameObject.SetActive(false);
+        gameSettings.transform.FindChild("AllPanels/AnimationsPanel/Unlock All animations").gameObject.SetActive(false);
+        gameSettings.transform.FindChild("UnLockFullGame").gameObject.SetActive(false);
+        gameSettings.transform.FindChild("Tutorial").gameObject.SetActive(false);
     }
     
     public void OnBtnOk()
