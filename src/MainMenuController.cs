@@ -175,13 +175,13 @@ public class MainMenuController : MonoBehaviour
 	/// </summary>
 	IEnumerator ClosePanel ()
 	{
-		GameObject levelSelectionParent = GameObject.Find ("Canvas");
-		GameObject levelSelectionTransform = levelSelectionParent.transform.FindChild ("SelectionScreen").gameObject;
+		GameObject canvas = GameObject.Find ("Canvas");
+		GameObject selectionScreen = canvas.transform.FindChild ("SelectionScreen").gameObject;
 
 
-		for (int i = 0; i < levelSelectionTransform.transform.childCount; i++) {
-			Debug.Log ("i = " + i + " name = " + levelSelectionTransform.transform.GetChild (i).name + "   " + levelSelectionTransform.transform.GetChild (i).gameObject.activeSelf);
-			levelSelectionTransform.transform.GetChild (i).gameObject.SetActive (false);
+		for (int i = 0; i < selectionScreen.transform.childCount; i++) {
+			Debug.Log ("i = " + i + " name = " + selectionScreen.transform.GetChild (i).name + "   " + selectionScreen.transform.GetChild (i).gameObject.activeSelf);
+			selectionScreen.transform.GetChild (i).gameObject.SetActive (false);
 
 			yield return new WaitForSeconds (5);
 		}
