@@ -17,7 +17,7 @@ public class EventManager : MonoBehaviour
 	public delegate void LevelCompleteAction();
 	public delegate void LevelFailedAction();
 	public delegate void VaultSelectAction(string vault);
-	public delegate void ClimbSelectAction(string vault);
+	public delegate void ClimbSelectAction(string climb);
 	public delegate void SlideSelectAction(string slide);
 	public delegate void GameplayReviveAction();
 	public delegate void SprintBoostAction();
