@@ -47,10 +47,10 @@ public class mAnalyticsManager : MonoBehaviour
 	public void GameDesignButtonClick(string eventName)
 	{
         // Accepts comma-separated names and logs each one; an empty string yields one empty entry.
-        string[] temp = eventName.Split(new string[] { "," }, System.StringSplitOptions.None);
-        for (int i = 0; i < temp.Length; i++)
+        string[] names = eventName.Split(new string[] { "," }, System.StringSplitOptions.None);
+        for (int i = 0; i < names.Length; i++)
         {
-            Debug.Log("=======mAnalyticsManager======> " + temp[i]);
+            Debug.Log("=======mAnalyticsManager======> " + names[i]);
         }
     }
     #endregion
