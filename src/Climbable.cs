@@ -92,10 +92,9 @@ public class Climbable : MonoBehaviour
     }
     IEnumerator StartRotating()
     {
-        Quaternion _lookRotation;
         // Rotation of the player relative to the target; its y component shrinks toward zero as
         // the yaw difference closes.
-        _lookRotation = (player.transform.rotation * Quaternion.Inverse(targetPosition.rotation));
+        Quaternion relativeRotation = player.transform.rotation * Quaternion.Inverse(targetPosition.rotation);
 
         // Runs at least once, so a player already facing the target still gets the action.
         while (true)
@@ -103,8 +102,8 @@ public class Climbable : MonoBehaviour
             // Each frame closes a fixed share of the gap, about a quarter at 60 fps (0.016 * 15 =
             // 0.24), so zero is never reached exactly; the 0.1 check ends the loop.
             player.transform.rotation = Quaternion.Slerp(player.transform.rotation, targetPosition.rotation, Time.deltaTime * 15f);
-            _lookRotation = (player.transform.rotation * Quaternion.Inverse(targetPosition.rotation));
-            if (Mathf.Abs(_lookRotation.y) <= 0.1f)
+            relativeRotation = player.transform.rotation * Quaternion.Inverse(targetPosition.rotation);
+            if (Mathf.Abs(relativeRotation.y) <= 0.1f)
             {
                 // Only types that skip StartPositioning start their animation here; LongClimb
                 // starts it once in place.
